@@ -422,7 +422,7 @@ public class GameManager : MonoBehaviour {
 			}
 			_achievementManager.onMatchCompleted (false);
 			if (currentGameMode == GameModes.IPL_2017) {
-				GetComponent<TournamentManager> ().setUserMatchWinner (true, userTeamStatus.runsScored, userTeamStatus.ballsPlayed,
+				GetComponent<TournamentManager> ().setUserMatchWinner (false, userTeamStatus.runsScored, userTeamStatus.ballsPlayed,
 					opponentTeamStatus.runsScored, opponentTeamStatus.ballsPlayed);
 			}
 		}
@@ -439,7 +439,7 @@ public class GameManager : MonoBehaviour {
 			}
 			_achievementManager.onMatchCompleted (false);
 			if (currentGameMode == GameModes.IPL_2017) {
-				GetComponent<TournamentManager> ().setUserMatchWinner (true, userTeamStatus.runsScored, userTeamStatus.ballsPlayed,
+				GetComponent<TournamentManager> ().setUserMatchWinner (false, userTeamStatus.runsScored, userTeamStatus.ballsPlayed,
 					opponentTeamStatus.runsScored, opponentTeamStatus.ballsPlayed);
 			}
 		}

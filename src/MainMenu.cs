@@ -89,6 +89,25 @@ public class MainMenu : MonoBehaviour
         GameManager.getInstance().GetComponent<UIController>().showTeamSelction();
     }  
 
+    /// <summary>
+    /// Legend batting joins a chase already in progress against one of the unlocked opponents; the
+    /// runs needed grow with the playable score.
+    /// </summary>
+    public void onLegendBattingBtn()
+    {
+        GameManager gameManager = GameManager.getInstance();
+        RmsManager.UserGameData userGameData = gameManager._rmsManager.userGameData;
+        gameManager.hideBannerAd();
+        gameManager.setGameMode(GameManager.GameModes.LEGEND_BATTING);
+        gameManager.setUserTeamName(TournamentManager.TournamentTeamIds.YOUR_TEAM);
+        gameManager.setOpponentTeamName("" + (TournamentManager.TournamentTeamIds.CANADA + Random.Range(0, userGameData.opponentsUnlocked)));
+        int remainingBalls = Random.Range(12, 25);
+        gameManager.setMatchStatus(remainingBalls, remainingBalls + userGameData.userPlayableScore, Random.Range(150, 250));
+        gameManager.startNewGame();
+        gameObject.SetActive(false);
+        gameManager.GetComponent<UIController>().hudLayer.GetComponent<HudLayer>().showInfo();
+    }
+
     public void showFixtures()
     {
         GameManager.getInstance().hideBannerAd();

@@ -132,6 +132,8 @@ public class TournamentManager : MonoBehaviour
         // ignores case.
         currentTournamentType = (TournamentType)Enum.Parse(typeof(TournamentType), rootNode[1].Attributes["TournamentType"].Value, true);
         tournamentOvers = 20;
+        currentMatchIndex = 0;
+        isTournamentCompleted = false;
 
         currentTournamentRms = new TournamentRMSData();
         currentTournamentRms.qualifierStatistics = new List<TournamentStandings>();
@@ -155,6 +157,7 @@ public class TournamentManager : MonoBehaviour
         totalTournamentMatches = int.Parse(rootNode[1].Attributes["TotalMatches"].Value);
 
         eliminatorMatches = 2;
+        totalQuarterFinalMatches = 4;
 
         totalTournamentGroups = int.Parse(rootNode[0].Attributes["Grouops"].Value);
         int teamTotalSize = teamsNodeList.Count;
@@ -353,8 +356,8 @@ public class TournamentManager : MonoBehaviour
                 break;
 
             case TournamentType.SEMI_FINAL_ELIMINATOR:
-                // The first two knockout slots both pair first and second; the winner of the first
-                // goes to the final and the later slot is rebuilt after the eliminator.
+                // The first knockout slot pairs first and second, whose winner goes to the final;
+                // the eliminator pairs third and fourth, and the later slot is rebuilt after it.
                 tournamentSchedule[totalQuailifierMatches + totalLeagueMatches] = new MatchSchedule()
                 {
                     team1 = tournamentParticipantIds[tournamentRankings[0][0]],
@@ -362,8 +365,8 @@ public class TournamentManager : MonoBehaviour
                 };
                 tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
                 {
-                    team1 = tournamentParticipantIds[tournamentRankings[0][0]],
-                    team2 = tournamentParticipantIds[tournamentRankings[0][1]],
+                    team1 = tournamentParticipantIds[tournamentRankings[0][2]],
+                    team2 = tournamentParticipantIds[tournamentRankings[0][3]],
                 };
                 break;
 
@@ -586,13 +589,13 @@ public class TournamentManager : MonoBehaviour
         {
             onQuarterFinalCompleted();
         }
-        else if (currentMatchIndex == totalTournamentMatches - 1)
+
+        // The semi-final and final checks sit outside the else-if chain so they run even when a
+        // stage hook fired on the same index, as the eliminator's does in SEMI_FINAL.
+        if (currentMatchIndex == totalTournamentMatches - 1)
         {
             onSemifinalCompleted();
         }
-
-        // The final check sits outside the else-if chain so it runs even when a stage hook fired
-        // on the same index.
         if (currentMatchIndex >= totalTournamentMatches)
         {
             onFinalCompleted();
