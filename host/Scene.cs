@@ -50,7 +50,6 @@ public class Scene
         gameManager = manager.AddComponent<GameManager>();
         gameManager.soundIncreaseSpeed = 2;
         gameManager._commentary = commentary;
-        gameManager._achievementManager = achievements;
 
         // The field: the bowler's end on the right, the bat and wickets on the left, the boundary at
         // the right edge. A hit ball scores 6, 4 or 3 by its height there.
