@@ -84,17 +84,12 @@ public class UIController : MonoBehaviour
     }
 
     /// <summary>
-    /// The result screen's continue: the fixtures in a tournament, home in legend batting. The
-    /// interstitial requested at a win is shown here.
+    /// The result screen's continue: the fixtures in a tournament, home in legend batting.
     /// </summary>
     public void onMatchCompletedContinue()
     {
         matchCompletedObj.SetActive(false);
         hudLayer.SetActive(false);
-        if (GameManager.getInstance().getUserTeamStatus().matchStatus == GameManager.MatchStatus.MATCH_STATUS_USER_WON)
-        {
-            GameManager.getInstance().showInterstitialAd();
-        }
         if (GameManager.getInstance().getGameMode() == GameManager.GameModes.IPL_2017)
         {
             enterTournamentMenu();

@@ -86,11 +86,12 @@ public class StartTests
         game.startTournamentMatch();
         Assert.Contains("[ad] banner shown", output(() => game.hitTo(2, -0.99f)));
         game.gameManager.userTeamStatus.targetScore = game.gameManager.userTeamStatus.runsScored + 1;
-        string win = output(() => game.hitTo(2, -0.99f));
-        Assert.DoesNotContain("[ad] interstitial shown", win);
-        string shown = output(() => game.click("result_continue"));
-        Assert.Contains("[ad] interstitial shown", shown);
-        Assert.Contains("[ad] banner hidden", shown);
+        Assert.DoesNotContain("[ad] interstitial", output(() => game.hitTo(2, -0.99f)));
+        Assert.Contains("[ad] banner hidden", output(() => game.click("result_continue")));
         Assert.True(game.isShown("tournament_menu"));
+        game.click("play");
+        game.skipSummary();
+        game.gameManager.userTeamStatus.targetScore = 1;
+        Assert.Contains("[ad] interstitial shown", output(() => game.hitTo(2, -0.99f)));
     }
 }
