@@ -49,6 +49,8 @@ public class Scene
         commentary.sixCommentary = make("commentary_6", manager.transform).AddComponent<AudioSource>();
         gameManager = manager.AddComponent<GameManager>();
         gameManager.soundIncreaseSpeed = 2;
+        // Half a second a ball lets the player follow an auto-played innings.
+        gameManager.autoPlayUpdateOffsetTime = 0.5f;
         gameManager._commentary = commentary;
 
         // The field: the bowler's end on the right, the bat and wickets on the left, the boundary at
