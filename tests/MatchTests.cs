@@ -118,12 +118,14 @@ public class MatchTests
         Game game = startMatch();
         TournamentManager tournament = game.tournament;
         int match = tournament.getCurrentMatchIndex();
+        TournamentManager.TournamentTeamIds opponent = tournament.getOpponentTeam();
         game.gameManager.userTeamStatus.remainingBalls = 1;
         game.hitTo(-2, -0.99f);
         Assert.True(game.isShown("match_lost"));
-        Assert.NotEqual(tournament.getUserSelectedTeam(), tournament.getTournamentMatchWinners()[match]);
+        Assert.Equal(opponent, tournament.getTournamentMatchWinners()[match]);
         game.click("result_continue");
-        Assert.DoesNotContain(tournament.getUserSelectedTeam() + " Won The Match", game.text("result"));
+        GameObject row = Engine.sceneObjects().Find(go => go.name == "row" && go.activeInHierarchy && go.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text == "" + match);
+        Assert.Equal(opponent + " Won The Match", row.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
 
         game.click("play");
         game.skipSummary();
