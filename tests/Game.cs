@@ -80,11 +80,19 @@ public class Game
         waitUntil(() => ball.enabled);
         if (timing != null)
         {
-            float perfectTime = gameManager.batsman.getPerfectTime();
-            waitUntil(() => ball.getUpdateTime() + perfectTime - gameManager.ballReachTimeToBatsman >= timing - Engine.frameTime / 2);
-            host.execute("tap");
+            tapAt(timing.Value);
         }
         waitUntil(() => !ball.enabled);
+    }
+
+    /// <summary>
+    /// Taps in the frame in which the swing misses its perfect time by timing seconds.
+    /// </summary>
+    void tapAt(float timing)
+    {
+        float perfectTime = gameManager.batsman.getPerfectTime();
+        waitUntil(() => gameManager.ball.getUpdateTime() + perfectTime - gameManager.ballReachTimeToBatsman >= timing - Engine.frameTime / 2);
+        host.execute("tap");
     }
 
     /// <summary>
@@ -95,9 +103,7 @@ public class Game
     {
         Ball ball = gameManager.ball;
         waitUntil(() => ball.enabled);
-        float perfectTime = gameManager.batsman.getPerfectTime();
-        waitUntil(() => ball.getUpdateTime() + perfectTime - gameManager.ballReachTimeToBatsman >= -Engine.frameTime / 2);
-        host.execute("tap");
+        tapAt(0);
         waitUntil(() => gameManager.getGameState() == GameManager.GameState.GAME_STATE_UPDDATE_FIELD_BALL);
         ball.setBallVelocity(new Vector2(1, 0));
         ball.transform.position = new Vector3(x, y, 0);

@@ -28,7 +28,7 @@ namespace UnityEngine
                 root.isSceneRoot = true;
                 roots.Add(root);
             }
-            List<MonoBehaviour> behaviours = sceneBehaviours();
+            List<MonoBehaviour> behaviours = behavioursOf(sceneObjects());
             behaviours.ForEach(behaviour => call(behaviour, "Awake"));
             foreach (MonoBehaviour behaviour in behaviours)
             {
@@ -40,7 +40,7 @@ namespace UnityEngine
         public static void frame()
         {
             Time.deltaTime = frameTime * Time.timeScale;
-            foreach (MonoBehaviour behaviour in sceneBehaviours())
+            foreach (MonoBehaviour behaviour in behavioursOf(sceneObjects()))
             {
                 if (behaviour.enabled && behaviour.gameObject.activeInHierarchy)
                 {
@@ -79,16 +79,7 @@ namespace UnityEngine
         {
             List<GameObject> objects = new List<GameObject>();
             collect(root.transform, objects);
-            foreach (GameObject go in objects)
-            {
-                foreach (Component component in go.getComponents())
-                {
-                    if (component is MonoBehaviour behaviour)
-                    {
-                        call(behaviour, "Awake");
-                    }
-                }
-            }
+            behavioursOf(objects).ForEach(behaviour => call(behaviour, "Awake"));
         }
 
         static void collect(Transform transform, List<GameObject> objects)
@@ -100,10 +91,10 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> sceneBehaviours()
+        static List<MonoBehaviour> behavioursOf(List<GameObject> objects)
         {
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            foreach (GameObject go in sceneObjects())
+            foreach (GameObject go in objects)
             {
                 foreach (Component component in go.getComponents())
                 {
