@@ -84,6 +84,8 @@ public class TournamentFixtures : MonoBehaviour {
         }
 
 
+        // The page shown before may lie past this tournament's tables; refreshFixturesData hides all.
+        currentActiveTable = 0;
         refreshFixturesData();
 
     }

@@ -111,6 +111,7 @@ public class TournamentTests
         leaveMatch(game);
 
         game.click("ipl_btn_1");
+        game.click("fixtures_left");
         winUsersMatches(tournament);
         game.click("home");
         game.click("ipl_btn_1");
@@ -122,6 +123,8 @@ public class TournamentTests
         game.click("team_play");
         Assert.True(game.isShown("summary_panel"));
         leaveMatch(game);
+        game.click("ipl_btn_2");
+        Assert.True(game.isShown("fixtures"));
         game.restart();
         Assert.Equal(1, game.userGameData.tournamentsCompleted);
 
