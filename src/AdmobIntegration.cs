@@ -52,6 +52,7 @@ public class AdmobIntegration : MonoBehaviour {
 			this.interstitial.Show ();
 			
 		} else {
+			this.interstitial.Destroy ();
 			RequestInterstitial ();
 		} 
 	}

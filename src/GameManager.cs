@@ -420,6 +420,7 @@ public class GameManager : MonoBehaviour {
 				GetComponent<UIController> ().showMatchCompleted ();
 				_scoreBar.gameObject.SetActive (false);
 			}
+			continuousWins = 0;
 			_achievementManager.onMatchCompleted (false);
 			if (currentGameMode == GameModes.IPL_2017) {
 				GetComponent<TournamentManager> ().setUserMatchWinner (false, userTeamStatus.runsScored, userTeamStatus.ballsPlayed,
@@ -437,6 +438,7 @@ public class GameManager : MonoBehaviour {
 				GetComponent<UIController> ().showMatchCompleted ();
 				_scoreBar.gameObject.SetActive (false);
 			}
+			continuousWins = 0;
 			_achievementManager.onMatchCompleted (false);
 			if (currentGameMode == GameModes.IPL_2017) {
 				GetComponent<TournamentManager> ().setUserMatchWinner (false, userTeamStatus.runsScored, userTeamStatus.ballsPlayed,
@@ -470,6 +472,7 @@ public class GameManager : MonoBehaviour {
 					GetComponent<UIController> ().showBatsmanSelection ();
 				}
 				else {
+					isUserOut = false;
 					_scoreBar.updateScoreBar ();
 					resetGameManager ();
 				}

@@ -569,7 +569,10 @@ public class TournamentManager : MonoBehaviour
         }
 
         tournamentMatchWinners.Add(matchWinner);
-        updateTournamentStandings(getTeamIndex(matchWinner), getTeamIndex(matchLooser), winnerRuns, winnerBalls, loserRuns, loserBalls);
+        if (currentMatchIndex < totalLeagueMatches)
+        {
+            updateTournamentStandings(getTeamIndex(matchWinner), getTeamIndex(matchLooser), winnerRuns, winnerBalls, loserRuns, loserBalls);
+        }
         updateGroupRankings();
 
         currentMatchIndex++;

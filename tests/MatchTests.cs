@@ -128,11 +128,14 @@ public class MatchTests
         Assert.Equal(opponent + " Won The Match", row.transform.GetChild(2).GetComponent<UnityEngine.UI.Text>().text);
 
         game.click("play");
+        match = tournament.getCurrentMatchIndex();
+        opponent = tournament.getOpponentTeam();
         game.skipSummary();
         game.gameManager.userTeamStatus.wicketsFallen = 9;
         game.playBall(null);
         game.waitUntilBoardDone();
         Assert.True(game.isShown("match_lost"));
+        Assert.Equal(opponent, tournament.getTournamentMatchWinners()[match]);
     }
 
     [Fact]

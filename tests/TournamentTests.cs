@@ -240,9 +240,13 @@ public class TournamentTests
         game.click("ipl_btn_4");
         game.click("team_play");
         TournamentManager tournament = game.tournament;
+        bool first = true;
         while (tournament.getCurrentMatchIndex() < tournament.totalLeagueMatches + 4)
         {
-            tournament.setUserMatchWinner(true, 160, 110, 150, 120);
+            // The user wins its first league match and the quarter-final and loses the rest: the
+            // knockout adds no league points, so the standings rebuild the same quarter-finals.
+            tournament.setUserMatchWinner(first || tournament.getCurrentMatchIndex() >= tournament.totalLeagueMatches, 160, 110, 150, 120);
+            first = false;
         }
         List<TournamentManager.MatchSchedule> schedule = tournament.getTournamentSchedule().ToList();
         List<Team> winners = tournament.getTournamentMatchWinners().ToList();

@@ -65,5 +65,10 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine("[ad] interstitial shown");
         }
+
+        public void Destroy()
+        {
+            isLoaded = false;
+        }
     }
 }
