@@ -57,7 +57,7 @@ public class TeamSelection : MonoBehaviour {
 
         // A tournament reported as completed right after start goes to the tournament menu instead
         // of a match.
-        if (GameManager.getInstance().GetComponent<TournamentManager>().getIstournamentCompleted())
+        if (GameManager.getInstance().GetComponent<TournamentManager>().getIsTournamentCompleted())
         {
             GameManager.getInstance().GetComponent<UIController>().enterTournamentMenu();
 

@@ -97,7 +97,7 @@ public class TournamentManager : MonoBehaviour
     public int totalLeagueMatches;
 
     int eliminatorMatches;
-    int totalQuailifierMatches;
+    int totalQualifierMatches;
 
     [Serializable]
     class TournamentRMSData
@@ -163,7 +163,7 @@ public class TournamentManager : MonoBehaviour
         int teamTotalSize = teamsNodeList.Count;
         int count = 0;
         int total = 0;
-        List<TournamentTeamIds> localTournamnetTeams = new List<TournamentTeamIds>();
+        List<TournamentTeamIds> localTournamentTeams = new List<TournamentTeamIds>();
         List<int> localRankingList = new List<int>();
         tournamentRankings = new List<List<int>>();
         qualifierRankings = new List<List<int>>();
@@ -176,7 +176,7 @@ public class TournamentManager : MonoBehaviour
             // Team text must match a TournamentTeamIds name ignoring case, otherwise Enum.Parse
             // throws and loading stops.
             TournamentTeamIds teamId  = (TournamentTeamIds)Enum.Parse(typeof(TournamentTeamIds), teamsNodeList.Item(i).InnerText, true);
-            localTournamnetTeams.Add(teamId);
+            localTournamentTeams.Add(teamId);
             tournamentParticipantIds.Add(teamId);
             count++;
             // A group closes every teamTotalSize / totalTournamentGroups teams, so with 8 teams
@@ -187,8 +187,8 @@ public class TournamentManager : MonoBehaviour
                 // The same localRankingList instance is added for every group and never replaced,
                 // so all groups share one list until updateGroupRankings rebuilds them.
                 tournamentRankings.Add(localRankingList);
-                tournamentGroupTeams.Add(localTournamnetTeams);
-                localTournamnetTeams = new List<TournamentTeamIds>();
+                tournamentGroupTeams.Add(localTournamentTeams);
+                localTournamentTeams = new List<TournamentTeamIds>();
                 count = 0;
                 total++;
             }
@@ -266,19 +266,19 @@ public class TournamentManager : MonoBehaviour
 
                 // Each stage boundary is a cumulative match count, so the checks run in schedule
                 // order and several can fire only if two boundaries are equal.
-                if (currentMatchIndex == totalQuailifierMatches)
+                if (currentMatchIndex == totalQualifierMatches)
                 {
                     onQualifierMatchesCompleted();
                 }
-                if (currentMatchIndex == totalQuailifierMatches + totalLeagueMatches)
+                if (currentMatchIndex == totalQualifierMatches + totalLeagueMatches)
                 {
-                    onLeagueMatchesComplepted();
+                    onLeagueMatchesCompleted();
                 }
-                if (currentMatchIndex == totalQuailifierMatches + totalLeagueMatches + eliminatorMatches)
+                if (currentMatchIndex == totalQualifierMatches + totalLeagueMatches + eliminatorMatches)
                 {
                     onEliminatorCompleted();
                 }
-                if (currentMatchIndex == totalQuailifierMatches + totalLeagueMatches + totalQuarterFinalMatches)
+                if (currentMatchIndex == totalQualifierMatches + totalLeagueMatches + totalQuarterFinalMatches)
                 {
                     onQuarterFinalCompleted();
                 }
@@ -308,7 +308,7 @@ public class TournamentManager : MonoBehaviour
     /// <summary>
     /// Rankings are refreshed first because the knockout pairings read tournamentRankings directly.
     /// </summary>
-    void onLeagueMatchesComplepted()
+    void onLeagueMatchesCompleted()
     {
         updateGroupRankings();
 
@@ -328,12 +328,12 @@ public class TournamentManager : MonoBehaviour
                     // With two groups, a second-group team's global index is the first group's
                     // size plus its position: group 1's winner meets group 2's runner-up and the
                     // other way round.
-                    tournamentSchedule[totalQuailifierMatches + totalLeagueMatches] = new MatchSchedule()
+                    tournamentSchedule[totalQualifierMatches + totalLeagueMatches] = new MatchSchedule()
                     {
                         team1 = tournamentParticipantIds[tournamentRankings[0][0]],
                         team2 = tournamentParticipantIds[tournamentRankings[0].Count + tournamentRankings[1][1]],
                     };
-                    tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
+                    tournamentSchedule[totalQualifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
                     {
                         team1 = tournamentParticipantIds[tournamentRankings[0].Count + tournamentRankings[1][0]],
                         team2 = tournamentParticipantIds[tournamentRankings[0][1]],
@@ -342,12 +342,12 @@ public class TournamentManager : MonoBehaviour
                 else
 				{
                     // With one group the pairing is first against fourth and second against third.
-                    tournamentSchedule[totalQuailifierMatches + totalLeagueMatches] = new MatchSchedule()
+                    tournamentSchedule[totalQualifierMatches + totalLeagueMatches] = new MatchSchedule()
                     {
                         team1 = tournamentParticipantIds[tournamentRankings[0][0]],
                         team2 = tournamentParticipantIds[tournamentRankings[0][3]],
                     };
-                    tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
+                    tournamentSchedule[totalQualifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
                     {
                         team1 = tournamentParticipantIds[tournamentRankings[0][1]],
                         team2 = tournamentParticipantIds[tournamentRankings[0][2]],
@@ -358,12 +358,12 @@ public class TournamentManager : MonoBehaviour
             case TournamentType.SEMI_FINAL_ELIMINATOR:
                 // The first knockout slot pairs first and second, whose winner goes to the final;
                 // the eliminator pairs third and fourth, and the later slot is rebuilt after it.
-                tournamentSchedule[totalQuailifierMatches + totalLeagueMatches] = new MatchSchedule()
+                tournamentSchedule[totalQualifierMatches + totalLeagueMatches] = new MatchSchedule()
                 {
                     team1 = tournamentParticipantIds[tournamentRankings[0][0]],
                     team2 = tournamentParticipantIds[tournamentRankings[0][1]],
                 };
-                tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
+                tournamentSchedule[totalQualifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
                 {
                     team1 = tournamentParticipantIds[tournamentRankings[0][2]],
                     team2 = tournamentParticipantIds[tournamentRankings[0][3]],
@@ -373,22 +373,22 @@ public class TournamentManager : MonoBehaviour
             case TournamentType.QUARTER_FINAL:
                 // Quarter-finals cross the groups: first of group 1 meets fourth of group 2,
                 // second meets third, and so on.
-                tournamentSchedule[totalQuailifierMatches + totalLeagueMatches] = new MatchSchedule()
+                tournamentSchedule[totalQualifierMatches + totalLeagueMatches] = new MatchSchedule()
                 {
                     team1 = tournamentParticipantIds[tournamentRankings[0][0]],
                     team2 = tournamentParticipantIds[tournamentRankings[0].Count + tournamentRankings[1][3]],
                 };
-                tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
+                tournamentSchedule[totalQualifierMatches + totalLeagueMatches + 1] = new MatchSchedule()
                 {
                     team1 = tournamentParticipantIds[tournamentRankings[0][1]],
                     team2 = tournamentParticipantIds[tournamentRankings[0].Count + tournamentRankings[1][2]],
                 };
-                tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 2] = new MatchSchedule()
+                tournamentSchedule[totalQualifierMatches + totalLeagueMatches + 2] = new MatchSchedule()
                 {
                     team1 = tournamentParticipantIds[tournamentRankings[0][2]],
                     team2 = tournamentParticipantIds[tournamentRankings[1].Count + tournamentRankings[1][1]],
                 };
-                tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 3] = new MatchSchedule()
+                tournamentSchedule[totalQualifierMatches + totalLeagueMatches + 3] = new MatchSchedule()
                 {
                     team1 = tournamentParticipantIds[tournamentRankings[0][3]],
                     team2 = tournamentParticipantIds[tournamentRankings[1].Count + tournamentRankings[1][0]],
@@ -407,15 +407,15 @@ public class TournamentManager : MonoBehaviour
 
         // Semifinals pair the first with the last quarter-final winner and the two middle winners
         // together, since winners are stored in schedule order.
-        tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + totalQuarterFinalMatches] = new MatchSchedule()
+        tournamentSchedule[totalQualifierMatches + totalLeagueMatches + totalQuarterFinalMatches] = new MatchSchedule()
         {
-            team1 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches],
-            team2 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches + totalQuarterFinalMatches - 1],
+            team1 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches],
+            team2 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches + totalQuarterFinalMatches - 1],
         };
-        tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + totalQuarterFinalMatches + 1] = new MatchSchedule()
+        tournamentSchedule[totalQualifierMatches + totalLeagueMatches + totalQuarterFinalMatches + 1] = new MatchSchedule()
         {
-            team1 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches + 1],
-            team2 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches + 2],
+            team1 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches + 1],
+            team2 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches + 2],
         };
     }
 
@@ -428,26 +428,26 @@ public class TournamentManager : MonoBehaviour
 
         // MatchSchedule is a struct, so the copy must be written back for the change to stick.
         MatchSchedule finalSchedule = tournamentSchedule[totalTournamentMatches - 1];
-        finalSchedule.team1 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches];
+        finalSchedule.team1 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches];
         tournamentSchedule[totalTournamentMatches - 1] = finalSchedule;
 
         // The team that lost the first knockout match gets a second chance against the winner of
         // the second match.
-        if (tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches] == tournamentSchedule[totalQuailifierMatches + totalLeagueMatches].team1)
+        if (tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches] == tournamentSchedule[totalQualifierMatches + totalLeagueMatches].team1)
         {
-            tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 2] = new MatchSchedule()
+            tournamentSchedule[totalQualifierMatches + totalLeagueMatches + 2] = new MatchSchedule()
             {
-                team1 = tournamentSchedule[totalQuailifierMatches + totalLeagueMatches].team2,
-                team2 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches + 1],
+                team1 = tournamentSchedule[totalQualifierMatches + totalLeagueMatches].team2,
+                team2 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches + 1],
             };
         }
         else
 
         {
-            tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + 2] = new MatchSchedule()
+            tournamentSchedule[totalQualifierMatches + totalLeagueMatches + 2] = new MatchSchedule()
             {
-                team1 = tournamentSchedule[totalQuailifierMatches + totalLeagueMatches].team1,
-                team2 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches + 1],
+                team1 = tournamentSchedule[totalQualifierMatches + totalLeagueMatches].team1,
+                team2 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches + 1],
             };
         }
 
@@ -462,10 +462,10 @@ public class TournamentManager : MonoBehaviour
         {
             case TournamentType.SEMI_FINAL:
                 int finalIndex = 2;
-                tournamentSchedule[totalQuailifierMatches + totalLeagueMatches + finalIndex] = new MatchSchedule()
+                tournamentSchedule[totalQualifierMatches + totalLeagueMatches + finalIndex] = new MatchSchedule()
                 {
-                    team1 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches],
-                    team2 = tournamentMatchWinners[totalQuailifierMatches + totalLeagueMatches + 1],
+                    team1 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches],
+                    team2 = tournamentMatchWinners[totalQualifierMatches + totalLeagueMatches + 1],
                 };
                 break;
 
@@ -496,7 +496,7 @@ public class TournamentManager : MonoBehaviour
         Debug.Log("tournamentWinner  = " + tournamentWinner);
     }
 
-    public bool getIstournamentCompleted()
+    public bool getIsTournamentCompleted()
     {
         return isTournamentCompleted;
     }
@@ -555,40 +555,40 @@ public class TournamentManager : MonoBehaviour
     /// </summary>
     public void setUserMatchWinner(bool isUserWon, int winnerRuns, int winnerBalls, int loserRuns, int loserBalls)
     {
-        TournamentTeamIds matchWinner, matchLooser;
+        TournamentTeamIds matchWinner, matchLoser;
 
         if (isUserWon == true)
         {
             matchWinner = userSelectedTeam;
-            matchLooser = opponentTeam;
+            matchLoser = opponentTeam;
         }
         else
         {
             matchWinner = opponentTeam;
-            matchLooser = userSelectedTeam;
+            matchLoser = userSelectedTeam;
         }
 
         tournamentMatchWinners.Add(matchWinner);
         if (currentMatchIndex < totalLeagueMatches)
         {
-            updateTournamentStandings(getTeamIndex(matchWinner), getTeamIndex(matchLooser), winnerRuns, winnerBalls, loserRuns, loserBalls);
+            updateTournamentStandings(getTeamIndex(matchWinner), getTeamIndex(matchLoser), winnerRuns, winnerBalls, loserRuns, loserBalls);
         }
         updateGroupRankings();
 
         currentMatchIndex++;
-        if (currentMatchIndex == totalQuailifierMatches)
+        if (currentMatchIndex == totalQualifierMatches)
         {
             onQualifierMatchesCompleted();
         }
-        else if (currentMatchIndex == totalQuailifierMatches + totalLeagueMatches)
+        else if (currentMatchIndex == totalQualifierMatches + totalLeagueMatches)
         {
-            onLeagueMatchesComplepted();
+            onLeagueMatchesCompleted();
         }
-        else if (currentMatchIndex == totalQuailifierMatches + totalLeagueMatches + eliminatorMatches)
+        else if (currentMatchIndex == totalQualifierMatches + totalLeagueMatches + eliminatorMatches)
         {
             onEliminatorCompleted();
         }
-        else if (currentMatchIndex == totalQuailifierMatches + totalLeagueMatches + totalQuarterFinalMatches)
+        else if (currentMatchIndex == totalQualifierMatches + totalLeagueMatches + totalQuarterFinalMatches)
         {
             onQuarterFinalCompleted();
         }
@@ -685,22 +685,22 @@ public class TournamentManager : MonoBehaviour
         tournamentMatchWinners = currentTournamentRms.tournamentMatchWinners;
         updateGroupRankings();
 
-        if (currentMatchIndex >= totalQuailifierMatches)
+        if (currentMatchIndex >= totalQualifierMatches)
         {
             onQualifierMatchesCompleted();
         }
 
-        if (currentMatchIndex >= totalQuailifierMatches + totalLeagueMatches)
+        if (currentMatchIndex >= totalQualifierMatches + totalLeagueMatches)
         {
-            onLeagueMatchesComplepted();
+            onLeagueMatchesCompleted();
         }
 
-        if (currentMatchIndex >= totalQuailifierMatches + totalLeagueMatches + eliminatorMatches)
+        if (currentMatchIndex >= totalQualifierMatches + totalLeagueMatches + eliminatorMatches)
         {
             onEliminatorCompleted();
         }
 
-        if (currentMatchIndex >= totalQuailifierMatches + totalLeagueMatches + totalQuarterFinalMatches)
+        if (currentMatchIndex >= totalQualifierMatches + totalLeagueMatches + totalQuarterFinalMatches)
         {
             onQuarterFinalCompleted();
         }
@@ -780,16 +780,16 @@ public class TournamentManager : MonoBehaviour
         tournamentStatistics.Clear();
         qualifierStatistics.Clear();
         totalQualifierGroups = 0;
-        totalQuailifierMatches = 0;
+        totalQualifierMatches = 0;
     }
 
     /// <summary>
     /// The saved object holds references to the live lists, so later changes reach it before the
     /// next save.
     /// </summary>
-    public void saveTournamentRms(bool isAvailble)
+    public void saveTournamentRms(bool isAvailable)
     {
-        currentTournamentRms.isAvailable = isAvailble;
+        currentTournamentRms.isAvailable = isAvailable;
         currentTournamentRms.tournamentOvers = tournamentOvers;
         currentTournamentRms.userTeamId = userSelectedTeam;
         currentTournamentRms.currentMatchIndex = currentMatchIndex;

@@ -17,7 +17,7 @@ public class TournamentMenu : MonoBehaviour {
         TournamentManager tournamentManager = GameManager.getInstance().GetComponent<TournamentManager>();
 
         this.gameObject.SetActive(true);
-        if (tournamentManager.getIstournamentCompleted())
+        if (tournamentManager.getIsTournamentCompleted())
         {
             tournamentFixtures.gameObject.SetActive(false);
             tournamentCompletedObj.SetActive(true);

@@ -23,7 +23,7 @@ public class TournamentTests
 
     static void winUsersMatches(TournamentManager tournament)
     {
-        while (!tournament.getIstournamentCompleted())
+        while (!tournament.getIsTournamentCompleted())
         {
             tournament.setUserMatchWinner(true, 160, 110, 150, 120);
         }
@@ -221,7 +221,7 @@ public class TournamentTests
         game.click("team_play");
         leaveMatch(game);
         TournamentManager tournament = game.tournament;
-        while (!tournament.getIstournamentCompleted())
+        while (!tournament.getIsTournamentCompleted())
         {
             Team opponent = tournament.getOpponentTeam();
             int match = tournament.getCurrentMatchIndex();
