@@ -21,7 +21,7 @@ public class Batsman : MonoBehaviour
         return perfectTime;
     }
 
-    public void setAnimatioinState(int state)
+    public void setAnimationState(int state)
     {
         GetComponent<Animator>().SetInteger("anim_id", state);
     }

@@ -28,7 +28,7 @@ public class Flipboards : MonoBehaviour
     /// <summary>
     /// runs is 1 to 6, or 7 for a wicket.
     /// </summary>
-    public void showFilpBoard(int runs)
+    public void showFlipBoard(int runs)
     {
         hideAllFlipboards();
         transform.GetChild(runs - 1).gameObject.SetActive(true);

@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour {
 	public float minVelocity = 5f;
 	public float maxVelocity = 10f;
 
-	float batPositonX;
+	float batPositionX;
 	float wicketPositionX;
 	float currentTimeDiff;
 	int runsScored = 0;
@@ -157,7 +157,7 @@ public class GameManager : MonoBehaviour {
 							} else {
 								canPlayAnimation = false;
 								canBatsmanHitShot = false;
-								batsman.setAnimatioinState (1);
+								batsman.setAnimationState (1);
 								isAnimationPlayed = true;
 							}
 						}
@@ -175,7 +175,7 @@ public class GameManager : MonoBehaviour {
 							} else {
 								canPlayAnimation = false;
 								canBatsmanHitShot = false;
-								batsman.setAnimatioinState (1);
+								batsman.setAnimationState (1);
 								isAnimationPlayed = true;
 							}
 							// On the keyboard path this is set after either branch, so a mistimed
@@ -190,11 +190,11 @@ public class GameManager : MonoBehaviour {
 					if (ballReachTimeToBatsman - ball.getUpdateTime () < batsman.getPerfectTime () && canPlayAnimation == true && isAnimationPlayed == false) {
 						isAnimationPlayed = true;
 						canPlayAnimation = false;
-						batsman.setAnimatioinState (1);
+						batsman.setAnimationState (1);
 					}
 					// Contact is an x-distance test of 0.1 units with no y check. It only counts
 					// when the tap was inside the timing window.
-					if (Mathf.Abs (batPositonX - ball.transform.position.x) < 0.1f && canBatsmanHitShot == true) {
+					if (Mathf.Abs (batPositionX - ball.transform.position.x) < 0.1f && canBatsmanHitShot == true) {
 						Debug.Log ("canBatsmanHitShot = " + canBatsmanHitShot);
 						hitShot ();
 						setGameState (GameState.GAME_STATE_UPDDATE_FIELD_BALL);
@@ -292,7 +292,7 @@ public class GameManager : MonoBehaviour {
 		float gravity = 0.8f;
 		ball.setGravity (gravity);
 		ballReachTimeToBatsman = UnityEngine.Random.Range (0.65f, 0.95f);
-		velocity.x = (batPositonX - ball.transform.position.x) / ballReachTimeToBatsman;
+		velocity.x = (batPositionX - ball.transform.position.x) / ballReachTimeToBatsman;
 		ballReachTime = Mathf.Abs ((ball.transform.position.x - pitchPointer.transform.position.x) / velocity.x);
 		// This is the kinematic relation d = v*t + g*t*t/2 solved for v. Example: distance 2,
 		// gravity 0.8, time 0.5 gives (2 - 0.1) / 0.5 = 3.8.
@@ -349,7 +349,7 @@ public class GameManager : MonoBehaviour {
 		userTeamStatus.ballsPlayed++;
 		userTeamStatus.remainingBalls--;
 
-		_flipBoards.showFilpBoard (runs);
+		_flipBoards.showFlipBoard (runs);
 		if (runs == 6) {
 			particleEffect.SetActive (true);
 			particleEffect.transform.GetChild (0).GetComponent<ParticleSystem> ().Play ();
@@ -369,7 +369,7 @@ public class GameManager : MonoBehaviour {
 			batsman.changeBatsmanStrike ();
 		}
 		soundValue = 1f;
-		batsman.setAnimatioinState (0);
+		batsman.setAnimationState (0);
 		ballByBallStatus.Add (runs);
 	}
 
@@ -529,7 +529,7 @@ public class GameManager : MonoBehaviour {
 		setSoundVolume (0.1f);
 		resetGameManager ();
 		canBallHitWicket = true;
-		batPositonX = batPosition.transform.position.x;
+		batPositionX = batPosition.transform.position.x;
 		setGameState (GameState.GAME_STATE_BOWLING);
 		playSounds ();
 		_scoreBar.showScoreBar ();
@@ -611,8 +611,8 @@ public class GameManager : MonoBehaviour {
 		userTeamStatus.ballsPlayed++;
 		userTeamStatus.remainingBalls--;
 		// Flipboard 7 is the board shown for a wicket, separate from the run values 1 to 6.
-		_flipBoards.showFilpBoard (7);
-		batsman.setAnimatioinState (0);
+		_flipBoards.showFlipBoard (7);
+		batsman.setAnimationState (0);
 		_wicketsAnimation.SetInteger ("anim_id", 0);
 		// -1 marks a wicket in the ball-by-ball record, which otherwise holds run counts.
 		ballByBallStatus.Add (-1);
@@ -629,7 +629,7 @@ public class GameManager : MonoBehaviour {
 		ball.resetBall ();
 		ball.resetCurrentBallIndex ();
 		ballByBallStatus.Clear ();
-		batsman.setAnimatioinState (0);
+		batsman.setAnimationState (0);
 		_wicketsAnimation.SetInteger ("anim_id", 0);
 		setGameState (GameState.GAME_STATE_IDLE);
 		if (currentGameMode != GameModes.LEGEND_BATTING) {
@@ -648,7 +648,7 @@ public class GameManager : MonoBehaviour {
 		resetUpdateTime ();
 		_wicketsAnimation.SetInteger ("anim_id", 0);
 		ball.resetBall ();
-		batsman.setAnimatioinState (0);
+		batsman.setAnimationState (0);
 		if (currentGameMode == GameModes.LEGEND_BATTING)
 			_admob.hideBannerAd ();
 	}

@@ -86,7 +86,7 @@ public class MainMenu : MonoBehaviour
             showFixtures();
             return;
         }
-        GameManager.getInstance().GetComponent<UIController>().showTeamSelction();
+        GameManager.getInstance().GetComponent<UIController>().showTeamSelection();
     }  
 
     /// <summary>

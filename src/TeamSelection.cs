@@ -20,7 +20,7 @@ public class TeamSelection : MonoBehaviour {
     /// <summary>
     /// teamsContainer needs at least 10 children. Slots beyond the participant count are hidden.
     /// </summary>
-    public void showteamSelection()
+    public void showTeamSelection()
     {
         tournamentParticipants = GameManager.getInstance().GetComponent<TournamentManager>().getTournamentParticipants();
         userTeam = defaultTeam.teamId;

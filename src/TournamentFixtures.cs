@@ -99,7 +99,7 @@ public class TournamentFixtures : MonoBehaviour {
         List<TournamentManager.TournamentTeamIds> winnerTeams = tournamentManager.getTournamentMatchWinners();
 
         int total = 0;
-        int totalMatche = tournamentMatches.Count;
+        int totalMatches = tournamentMatches.Count;
 
         // Tables are walked in child order, so the running total maps match index to row across
         // all pages.
@@ -112,7 +112,7 @@ public class TournamentFixtures : MonoBehaviour {
 
                 // Rows past the last match are hidden; a partly filled last table shows only its
                 // used rows.
-                if (total < totalMatche)
+                if (total < totalMatches)
                 {
                     row.GetChild(0).GetComponent<Text>().text = string.Empty + total;
                     row.GetChild(1).GetComponent<Text>().text = tournamentMatches[total].team1 + " vs " + tournamentMatches[total].team2;
@@ -145,9 +145,9 @@ public class TournamentFixtures : MonoBehaviour {
         showCurrentTable(true);
     }
 
-    private void showCurrentTable(bool canshow)
+    private void showCurrentTable(bool canShow)
     {
-        tablesContainer.transform.GetChild(currentActiveTable).gameObject.SetActive(canshow);
+        tablesContainer.transform.GetChild(currentActiveTable).gameObject.SetActive(canShow);
     }
 
     public void onRightBtn()

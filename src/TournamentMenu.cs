@@ -64,7 +64,7 @@ public class TournamentMenu : MonoBehaviour {
     {
         this.gameObject.SetActive(false);
         startNewTournament();
-        GameManager.getInstance().GetComponent<UIController>().showTeamSelction();
+        GameManager.getInstance().GetComponent<UIController>().showTeamSelection();
 
     }
 

@@ -46,10 +46,10 @@ public class UIController : MonoBehaviour
         showHomeMenu();
     }
 
-    public void showTeamSelction()
+    public void showTeamSelection()
     {
         mainMenu.gameObject.SetActive(false);
-        teamSelection.showteamSelection();
+        teamSelection.showTeamSelection();
     }
 
     public void enterTournamentMenu()

@@ -12,7 +12,7 @@ public class XmlReader
     /// <summary>
     /// Parses the resource and discards the result; a missing resource throws on the null asset.
     /// </summary>
-    static void loadXMLFromAssest(string fileName)
+    static void loadXmlFromAsset(string fileName)
     {
         XmlDocument xmlDoc = new XmlDocument();
         TextAsset textAsset = (TextAsset)Resources.Load(fileName);
