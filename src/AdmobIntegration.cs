@@ -11,9 +11,9 @@ public class AdmobIntegration : MonoBehaviour {
 
 	private void RequestBanner()
 	{
-		string unit ="ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_UNIT_ID";
+		string adUnitId ="ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_UNIT_ID";
 
-		this.bannerView = new BannerView(unit, GoogleMobileAds.Api.AdSize.Banner,AdPosition.Top);
+		this.bannerView = new BannerView(adUnitId, GoogleMobileAds.Api.AdSize.Banner,AdPosition.Top);
 		
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();
@@ -26,9 +26,9 @@ public class AdmobIntegration : MonoBehaviour {
 	private void RequestInterstitial()
 	{
 
-		string fullScreenAd = "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_UNIT_ID";
+		string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_UNIT_ID";
 
-		this.interstitial = new InterstitialAd(fullScreenAd);
+		this.interstitial = new InterstitialAd(adUnitId);
 
 		
 

@@ -135,10 +135,10 @@ public class HudLayer : MonoBehaviour {
 
 	public void updateGameScore(GameManager.TeamStatus userTeamStatus)
 	{
-		int val = userTeamStatus.targetScore - userTeamStatus.runsScored;
+		int runsNeeded = userTeamStatus.targetScore - userTeamStatus.runsScored;
 		// The "need" banner appears only once fewer than 10 runs are required.
-		if (val < 10) {
-			needToWinInfo.text = "Need " + (val) + " in " + userTeamStatus.remainingBalls + " Balls";
+		if (runsNeeded < 10) {
+			needToWinInfo.text = "Need " + runsNeeded + " in " + userTeamStatus.remainingBalls + " Balls";
 			needToWinInfo.transform.gameObject.SetActive (true);
 		} else {
 			needToWinInfo.transform.gameObject.SetActive (false);

@@ -26,25 +26,25 @@ public class MainMenu : MonoBehaviour
         gameObject.SetActive(true);
         // One more button than tournaments completed is open, e.g. 2 completed opens the first
         // three "ipl_btn" entries.
-        int tournamentsCompleted = GameManager.getInstance()._rmsManager.userGameData.tournamentsCompleted + 1;
+        int tournamentsUnlocked = GameManager.getInstance()._rmsManager.userGameData.tournamentsCompleted + 1;
         int optionIndex = 0;
 
-        Debug.Log("tournamentsCompleted  = " + tournamentsCompleted + " optionIndex  = " + optionIndex);
+        Debug.Log("tournamentsUnlocked  = " + tournamentsUnlocked + " optionIndex  = " + optionIndex);
 
         // Only children whose name contains "ipl_btn" are counted, in container order. Other
         // children are skipped without using an index.
-        foreach(Transform go in tournamentsContainer)
+        foreach(Transform button in tournamentsContainer)
         {
-            if (go.gameObject.name.Contains("ipl_btn"))
+            if (button.gameObject.name.Contains("ipl_btn"))
             {
                 // Child 0 is hidden on open buttons and shown on the rest.
-                if (optionIndex < tournamentsCompleted)
+                if (optionIndex < tournamentsUnlocked)
                 {
-                    go.GetChild(0).gameObject.SetActive(false);
+                    button.GetChild(0).gameObject.SetActive(false);
                 }
                 else
                 {
-                    go.GetChild(0).gameObject.SetActive(true);
+                    button.GetChild(0).gameObject.SetActive(true);
                 }
                 optionIndex++;
             }

@@ -9,15 +9,14 @@ public class OrthographicCamera : MonoBehaviour {
         Camera camera = GetComponent<Camera>();
 
         // Set the size.
-        float y1 = camera.orthographicSize;
+        float tunedSize = camera.orthographicSize;
         // This is the aspect ratio (height over width) that the set orthographicSize was tuned
         // for.
-        float x1 = screenResolution.y / screenResolution.x;
-        float ratio = (float)Screen.height / (float)Screen.width;
+        float tunedRatio = screenResolution.y / screenResolution.x;
+        float screenRatio = (float)Screen.height / Screen.width;
         // Size grows with the device's height-to-width ratio, so the visible width stays fixed
         // across screen shapes.
-        float y2 = (y1 / x1) * ratio;
-        camera.orthographicSize = y2;
+        camera.orthographicSize = (tunedSize / tunedRatio) * screenRatio;
     }
 
     void Start () {

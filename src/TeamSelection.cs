@@ -34,11 +34,11 @@ public class TeamSelection : MonoBehaviour {
             teamsContainer.transform.GetChild(i).gameObject.SetActive(true);
             // Logos load from Resources at ui/logos/ plus the lowercase team id. A missing file
             // leaves the slot's sprite null.
-            string flag = ("ui/logos/" + tournamentParticipants[i].ToString().ToLower());
-            Debug.Log("flag = " + flag);
-            Sprite crossTexture = Resources.Load<Sprite>(flag);
+            string logoPath = "ui/logos/" + tournamentParticipants[i].ToString().ToLower();
+            Debug.Log("logoPath = " + logoPath);
+            Sprite logoSprite = Resources.Load<Sprite>(logoPath);
 
-            teamsContainer.transform.GetChild(i).GetComponent<Image>().sprite = crossTexture;
+            teamsContainer.transform.GetChild(i).GetComponent<Image>().sprite = logoSprite;
             teamsContainer.transform.GetChild(i).GetComponent<TeamInfo>().teamId = tournamentParticipants[i];
         }
         for (int i = tournamentParticipants.Count; i < 10; i++)

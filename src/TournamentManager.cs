@@ -616,17 +616,17 @@ public class TournamentManager : MonoBehaviour
     /// </summary>
     TournamentTeamIds decideNonuserMatchWinner(TournamentTeamIds team1, TournamentTeamIds team2)
     {
-        TournamentTeamIds tournamentWinner, tournamentLooser;
+        TournamentTeamIds matchWinner, matchLoser;
         int index = Random.Range(0, 10);
         if (index < 5)
         {
-            tournamentWinner = team1;
-            tournamentLooser = team2;
+            matchWinner = team1;
+            matchLoser = team2;
         }
         else
         {
-            tournamentWinner = team2;
-            tournamentLooser = team1;
+            matchWinner = team2;
+            matchLoser = team1;
         }
 
         /*match for tournament leagues*/
@@ -634,12 +634,12 @@ public class TournamentManager : MonoBehaviour
         {
             // With 20 overs the winner makes 120 to 149 runs and the loser 2 to 42 fewer, each
             // side facing 120 balls.
-            int tournamentWinnerRuns = tournamentOvers * 6 + Random.Range(0, 30);
-            int tournamentLooserRuns = tournamentWinnerRuns - Random.Range(2, 3 + tournamentOvers * 2);
-            updateTournamentStandings(getTeamIndex(tournamentWinner), getTeamIndex(tournamentLooser), tournamentWinnerRuns, tournamentOvers * 6, tournamentLooserRuns, tournamentOvers * 6);
+            int winnerRuns = tournamentOvers * 6 + Random.Range(0, 30);
+            int loserRuns = winnerRuns - Random.Range(2, 3 + tournamentOvers * 2);
+            updateTournamentStandings(getTeamIndex(matchWinner), getTeamIndex(matchLoser), winnerRuns, tournamentOvers * 6, loserRuns, tournamentOvers * 6);
         }
 
-        return tournamentWinner;
+        return matchWinner;
     }
 
     /// <summary>
@@ -841,12 +841,12 @@ public class TournamentManager : MonoBehaviour
     }
 
     /// <summary>
-    /// overs is drawn from 150 to 249 and passed on as is.
+    /// The opponent's runs are drawn from 150 to 249.
     /// </summary>
     public void makeATournamentMatch()
     {
-        int overs = Random.Range(150, 250);
-        GameManager.getInstance().setAUserMatch(overs, currentMatchIndex);
+        int opponentRuns = Random.Range(150, 250);
+        GameManager.getInstance().setAUserMatch(opponentRuns, currentMatchIndex);
         GameManager.getInstance().setUserTeamName(userSelectedTeam);
         GameManager.getInstance().setOpponentTeamName(string.Empty + opponentTeam);
     }
