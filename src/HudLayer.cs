@@ -72,7 +72,6 @@ public class HudLayer : MonoBehaviour {
 			case InfoState.INFO_USER_TEAM_SCORE:
 					if (updateTime > updateOffSet) {
 					currentScore++;
-					int finalScore = opponentTeamStats.runsScored;
 					if (currentScore > userTeamStats.runsScored) {
 						currentScore = userTeamStats.runsScored;
 						setInfoState (InfoState.INFO_USER_SCORE);
@@ -81,7 +80,7 @@ public class HudLayer : MonoBehaviour {
 					// Wickets are read live from the GameManager field rather than from the stored
 					// copy.
 					userTeamScoreLabel.text = "" + currentScore + "/" 
-						+ GameManager.getInstance ().userTeamStatus.wicketsFallen; ;
+						+ GameManager.getInstance ().userTeamStatus.wicketsFallen;
 					resetUpdateTime ();
 				}
 				break;

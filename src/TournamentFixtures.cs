@@ -70,7 +70,7 @@ public class TournamentFixtures : MonoBehaviour {
         //create num rows per table -1 rows as the first row would already be existing in the first table
         for (int i = 0; i < totalRowsPerTable-1; i++)
         {
-            GameObject row = Instantiate(fixtureRow, firstTable.transform);
+            Instantiate(fixtureRow, firstTable.transform);
         }
 
         //create number of tables required by tournament

@@ -127,9 +127,7 @@ public class TournamentManager : MonoBehaviour
         XmlNodeList teamsNodeList = rootNode[0].ChildNodes;
         XmlNodeList matchesNodeList = rootNode[1].ChildNodes;
 
-        currentTournamentType = TournamentType.SEMI_FINAL_ELIMINATOR;
-        // The file's TournamentType attribute always overrides the preceding default, and parsing
-        // ignores case.
+        // The file's TournamentType attribute sets the type, and parsing ignores case.
         currentTournamentType = (TournamentType)Enum.Parse(typeof(TournamentType), rootNode[1].Attributes["TournamentType"].Value, true);
         tournamentOvers = 20;
         currentMatchIndex = 0;
@@ -162,7 +160,6 @@ public class TournamentManager : MonoBehaviour
         totalTournamentGroups = int.Parse(rootNode[0].Attributes["Grouops"].Value);
         int teamTotalSize = teamsNodeList.Count;
         int count = 0;
-        int total = 0;
         List<TournamentTeamIds> localTournamentTeams = new List<TournamentTeamIds>();
         List<int> localRankingList = new List<int>();
         tournamentRankings = new List<List<int>>();
@@ -190,7 +187,6 @@ public class TournamentManager : MonoBehaviour
                 tournamentGroupTeams.Add(localTournamentTeams);
                 localTournamentTeams = new List<TournamentTeamIds>();
                 count = 0;
-                total++;
             }
 
             TournamentStandings stat = new TournamentStandings();
@@ -515,7 +511,6 @@ public class TournamentManager : MonoBehaviour
         tournamentRankings.Clear();
         for (int i = 0; i < totalTournamentGroups; i++)
         {
-            int totalGroupSize = tournamentGroupTeams[i].Count;
             List<TournamentStandings> points = new List<TournamentStandings>();
             int count = tournamentGroupTeams[i].Count;
             List<int> ids = new List<int>();
@@ -528,9 +523,9 @@ public class TournamentManager : MonoBehaviour
             }
             tournamentRankings.Add(ids);
 
-            for (int j = 0; j < totalGroupSize; j++)
+            for (int j = 0; j < count; j++)
             {
-                for (int k = 0; k < totalGroupSize - 1; k++)
+                for (int k = 0; k < count - 1; k++)
                 {
                     if (points[k].points < points[k + 1].points)
                     {
@@ -647,8 +642,7 @@ public class TournamentManager : MonoBehaviour
     /// </summary>
     void updateTournamentStandings(int winnerId, int loserId, int winnerRuns, int winnerBallsPlayed, int loserRuns, int loserBallsPlayed)
     {
-        TournamentStandings winnerStandings = new TournamentStandings();
-        winnerStandings = tournamentStatistics[winnerId];
+        TournamentStandings winnerStandings = tournamentStatistics[winnerId];
         winnerStandings.ballsBowled = tournamentStatistics[winnerId].ballsBowled + loserBallsPlayed;
         winnerStandings.ballsPlayed += winnerBallsPlayed;
         winnerStandings.runsGiven += loserRuns;
@@ -658,8 +652,7 @@ public class TournamentManager : MonoBehaviour
         winnerStandings.matchesPlayed++;
         tournamentStatistics[winnerId] = winnerStandings;
 
-        TournamentStandings loserStandings = new TournamentStandings();
-        loserStandings = tournamentStatistics[loserId];
+        TournamentStandings loserStandings = tournamentStatistics[loserId];
         loserStandings.ballsBowled += winnerBallsPlayed;
         loserStandings.ballsPlayed += loserBallsPlayed;
         loserStandings.matchesLose++;

@@ -25,7 +25,7 @@ public class TournamentMenu : MonoBehaviour {
             tournamentWinnerTeam.text = string.Empty + winnerTeam;
 
             // The user has won only if the tournament winner is the team they picked.
-            bool hasWon = (tournamentManager.getTournamentWinner() == tournamentManager.getUserSelectedTeam()) ? true : false;
+            bool hasWon = tournamentManager.getTournamentWinner() == tournamentManager.getUserSelectedTeam();
             tournamentWonObj.SetActive(hasWon);
             tournamentLostObj.SetActive(!hasWon);
             //update max tournament completed if current teams tournament is next to be completed tournament
